@@ -16,17 +16,18 @@ namespace ReplaceToken
             System.Console.WriteLine("ReplaceToken : Replaces all instances of a token in a text based file.");
             System.Console.WriteLine("");
 
-            // Any exception from parsing or file access ends the run here with no message, so
-            // "Completed successfully." appears only when the replacement finished.
+            // Any exception from parsing or file access ends the run here with its message on
+            // stderr and exit code 1, so "Completed successfully." appears only when the replacement finished.
             try
             {
                 LoadArguments(args);
                 ReplaceToken();
                 System.Console.WriteLine("Completed successfully.");
             }
-            catch
+            catch (Exception e)
             {
-                
+                System.Console.Error.WriteLine(e.Message);
+                Environment.ExitCode = 1;
             }
         }
 

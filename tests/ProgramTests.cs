@@ -26,6 +26,7 @@ namespace ReplaceToken.Tests
             using var process = Process.Start(start);
             var output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
+            Assert.Equal(output.Contains(Completed) ? 0 : 1, process.ExitCode);
             Assert.Contains("ReplaceToken : Replaces all instances of a token", output);
             return output;
         }
